@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class HUD_Dump : MonoBehaviour {
+
+	public bool visible;
+}

@@ -1,0 +1,8 @@
+public class LevelClock {
+
+	public static int TIME;
+
+	public static void AddExtraTime(int seconds){
+		TIME += seconds;
+	}
+}
