@@ -57,6 +57,16 @@ public class Scene : IDisposable {
 		compass.waypointArray = routes;
 	}
 
+	protected void Medical (int length, int superId) {
+		Level(Route(length));
+		GameSettings.MEDICAL_CAR = true;
+		compass.medicalSuperPointId = new int[] { superId };
+		compass.medicalTentPosition = new Transform[] { new GameObject("Tent").transform };
+		compass.medicopterPosition = new Transform[] { new GameObject("Medicopter").transform };
+		compass.medicalTentPosition[0].gameObject.SetActive(false);
+		compass.medicopterPosition[0].gameObject.SetActive(false);
+	}
+
 	// An inactive route: waypoints with markers 10 m apart along x.
 	protected static GameObject Route (int length) {
 		GameObject route = new GameObject("Route");
@@ -73,6 +83,12 @@ public class Scene : IDisposable {
 		GameObject obj = GameObject.Find(checkpoint);
 		obj.SendMessage("OnTriggerEnter", body);
 		return obj.transform.position;
+	}
+
+	protected Vector3 TakeSuper () {
+		truck.transform.position = GameObject.Find("Super(Clone)").transform.position;
+		Host.Step(21);
+		return truck.transform.position;
 	}
 
 	protected static void Near (Vector3 expected, Vector3 actual) {
