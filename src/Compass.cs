@@ -86,21 +86,21 @@ public class Compass : MonoBehaviour {
 	}
 	
 	private void SetStartPosition(){
-		Transform par = gameObject.transform.parent.gameObject.transform;
-		par.position = activeWaypoint[0].gameObject.transform.position;
+		Transform par = transform.parent;
+		par.position = activeWaypoint[0].position;
 		
 		if(autoRotation){
 			par.LookAt(activeWaypoint[1], cam.transform.up);
 		}
 		else{
-			par.transform.localEulerAngles = new Vector3(0, activeWaypoint[0].gameObject.transform.localEulerAngles.y, 0);
+			par.localEulerAngles = new Vector3(0, activeWaypoint[0].localEulerAngles.y, 0);
 		}
 	}
 	
 	private void HideCheckpoints(){
 		int length = activeWaypoint.Length;
 		for(int i  = 1; i < length; i++){
-			Renderer renderer = activeWaypoint[i].gameObject.GetComponent<Renderer>();
+			Renderer renderer = activeWaypoint[i].GetComponent<Renderer>();
 			if(renderer){
 				renderer.enabled = false;
 			}
@@ -134,7 +134,7 @@ public class Compass : MonoBehaviour {
 		GameObject obj;
 		if(activeWeypointId == activeWaypoint.Length - 1){
 			//GameEnd
-			obj = Instantiate(meta_prefab, activeWaypoint[activeWeypointId].gameObject.transform.position, activeWaypoint[activeWeypointId].gameObject.transform.rotation) as GameObject;
+			obj = Instantiate(meta_prefab, activeWaypoint[activeWeypointId].position, activeWaypoint[activeWeypointId].rotation) as GameObject;
 			Waypoint waypointObject_0 = obj.AddComponent<Waypoint>();
 			waypointObject_0.compass = this;
 			
@@ -145,12 +145,12 @@ public class Compass : MonoBehaviour {
 			//CheckPointSuper TIME TRIAL
 			
 			if(activeWeypointId % 2 == 1){
-				obj = Instantiate(super_checkpoint_prefab[0], activeWaypoint[activeWeypointId].gameObject.transform.position, activeWaypoint[activeWeypointId].gameObject.transform.rotation) as GameObject;
+				obj = Instantiate(super_checkpoint_prefab[0], activeWaypoint[activeWeypointId].position, activeWaypoint[activeWeypointId].rotation) as GameObject;
 				obj.SetActive(true);
-				obj.gameObject.transform.LookAt(activeWaypoint[activeWeypointId - 1], cam.transform.up);
+				obj.transform.LookAt(activeWaypoint[activeWeypointId - 1], cam.transform.up);
 			}
 			else{
-				obj = Instantiate(meta_prefab, activeWaypoint[activeWeypointId].gameObject.transform.position, activeWaypoint[activeWeypointId].gameObject.transform.rotation) as GameObject;
+				obj = Instantiate(meta_prefab, activeWaypoint[activeWeypointId].position, activeWaypoint[activeWeypointId].rotation) as GameObject;
 				Waypoint waypointObject = obj.AddComponent<Waypoint>();
 				waypointObject.compass = this;
 			}
@@ -165,23 +165,23 @@ public class Compass : MonoBehaviour {
 			if(medicalSuperPointId[_activeLevelId]  == activeWeypointId || allSuperCheckpoints){
 				
 				if(allSuperCheckpoints){
-					obj = Instantiate(super_checkpoint_prefab[0], activeWaypoint[activeWeypointId].gameObject.transform.position, activeWaypoint[activeWeypointId].gameObject.transform.rotation) as GameObject;
+					obj = Instantiate(super_checkpoint_prefab[0], activeWaypoint[activeWeypointId].position, activeWaypoint[activeWeypointId].rotation) as GameObject;
 					radar.target_point = activeWaypoint[activeWeypointId];
 					radar.ShowTargetPoint();
 				}
 				else{
-					obj = Instantiate(super_checkpoint_prefab[_activeLevelId], activeWaypoint[activeWeypointId].gameObject.transform.position, activeWaypoint[activeWeypointId].gameObject.transform.rotation) as GameObject;
+					obj = Instantiate(super_checkpoint_prefab[_activeLevelId], activeWaypoint[activeWeypointId].position, activeWaypoint[activeWeypointId].rotation) as GameObject;
 				}
 				obj.SetActive(true);
 				if(autoRotation){
-					obj.gameObject.transform.LookAt(activeWaypoint[activeWeypointId - 1], cam.transform.up);
+					obj.transform.LookAt(activeWaypoint[activeWeypointId - 1], cam.transform.up);
 				}
 				
 				activeWaypointIsSuper = true;
 			}
 			else{
 
-				obj = Instantiate(checkpoint_prefab, activeWaypoint[activeWeypointId].gameObject.transform.position, activeWaypoint[activeWeypointId].gameObject.transform.rotation) as GameObject;
+				obj = Instantiate(checkpoint_prefab, activeWaypoint[activeWeypointId].position, activeWaypoint[activeWeypointId].rotation) as GameObject;
 				Waypoint waypointObject_1 = obj.AddComponent<Waypoint>();
 				waypointObject_1.compass = this;
 			
@@ -189,7 +189,7 @@ public class Compass : MonoBehaviour {
 			}
 		}
 		else{
-			obj = Instantiate(checkpoint_prefab, activeWaypoint[activeWeypointId].gameObject.transform.position, activeWaypoint[activeWeypointId].gameObject.transform.rotation) as GameObject;
+			obj = Instantiate(checkpoint_prefab, activeWaypoint[activeWeypointId].position, activeWaypoint[activeWeypointId].rotation) as GameObject;
 			Waypoint waypointObject = obj.AddComponent<Waypoint>();
 			waypointObject.compass = this;
 			
@@ -236,7 +236,7 @@ public class Compass : MonoBehaviour {
 		int max = activeWaypoint.Length - 1;
 		int r = Mathf.FloorToInt(Random.Range(0, max)); 
 		
-		GameObject obj = Instantiate(dust_storm_prefab, activeWaypoint[r].gameObject.transform.position, activeWaypoint[r].gameObject.transform.rotation) as GameObject;
+		GameObject obj = Instantiate(dust_storm_prefab, activeWaypoint[r].position, activeWaypoint[r].rotation) as GameObject;
 	}
 	
 	private void InitFree(){
@@ -254,7 +254,7 @@ public class Compass : MonoBehaviour {
 			int length = _waypoints.Length;
 			for(int k = 0; k < length; k++){
 				if(k%2 == 0){
-					allFreeWaypoint[j] = _waypoints[k].gameObject.transform;
+					allFreeWaypoint[j] = _waypoints[k];
 					j++;
 				}
 			}
