@@ -234,9 +234,9 @@ public class Compass : MonoBehaviour {
 		}
 		
 		int max = activeWaypoint.Length - 1;
-		int r = Mathf.FloorToInt(Random.Range(0, max)); 
+		int r = Random.Range(0, max);
 		
-		GameObject obj = Instantiate(dust_storm_prefab, activeWaypoint[r].position, activeWaypoint[r].rotation) as GameObject;
+		Instantiate(dust_storm_prefab, activeWaypoint[r].position, activeWaypoint[r].rotation);
 	}
 	
 	private void InitFree(){

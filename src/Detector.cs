@@ -6,7 +6,7 @@ public class Detector : MonoBehaviour {
 
 	private void Start () 
 	{
-		collider = gameObject.AddComponent("BoxCollider") as BoxCollider;
+		collider = gameObject.AddComponent<BoxCollider>();
 		collider.isTrigger = true;
 	}
 

@@ -76,12 +76,8 @@ public struct Quaternion {
 	}
 }
 
-public static class Mathf {
-	public static int FloorToInt (float f) => (int)Math.Floor(f);
-}
-
 public static class Random {
-	public static float Range (float min, float max) => min + (float)new System.Random().NextDouble() * (max - min);
+	public static int Range (int min, int max) => new System.Random().Next(min, max);
 }
 
 public static class Time {
@@ -154,8 +150,6 @@ public class GameObject : Object {
 	public void SetActive (bool value) => activeSelf = value;
 
 	public T AddComponent<T> () where T : Component, new() => (T)Add(new T());
-
-	public Component AddComponent (string className) => Add((Component)Activator.CreateInstance(Type.GetType("UnityEngine." + className)));
 
 	private Component Add (Component component) {
 		component.gameObject = this;
