@@ -51,8 +51,7 @@ public class Conveyor : MonoBehaviour
 	}
 	
 	private void CreateCargo(){
-		int _length = count;
-		for(int i  = 0; i < _length; i++){
+		for(int i  = 0; i < count; i++){
 			GameObject obj = Instantiate(cargoPrefab) as GameObject;
 			obj.name = "Cargo";
 			
@@ -104,11 +103,8 @@ public class Conveyor : MonoBehaviour
 	
 	private void RunCargo(){
 		
-		GameObject cargo;
-		
-		int _length = count;
-		for(int i  = 0; i < _length; i++){
-			cargo = cargoObjects[i];
+		for(int i  = 0; i < count; i++){
+			GameObject cargo = cargoObjects[i];
 			
 			float _force = speed * Time.deltaTime;
 			Rigidbody _body = cargo.rigidbody;
@@ -135,9 +131,7 @@ public class Conveyor : MonoBehaviour
 	
 	public void ResetCargo () 
     { 
-		GameObject _cargo;
-		
-		_cargo = cargoObjects[0];
+		GameObject _cargo = cargoObjects[0];
 		
 		//stop physics before reset
 		_cargo.rigidbody.velocity = Vector3.zero;
