@@ -135,8 +135,8 @@ public class Compass : MonoBehaviour {
 		if(activeWeypointId == activeWaypoint.Length - 1){
 			//GameEnd
 			obj = Instantiate(meta_prefab, activeWaypoint[activeWeypointId].position, activeWaypoint[activeWeypointId].rotation) as GameObject;
-			Waypoint waypointObject_0 = obj.AddComponent<Waypoint>();
-			waypointObject_0.compass = this;
+			Waypoint waypointObject = obj.AddComponent<Waypoint>();
+			waypointObject.compass = this;
 			
 			radar.ShowMetaPoint();	
 			
@@ -182,8 +182,8 @@ public class Compass : MonoBehaviour {
 			else{
 
 				obj = Instantiate(checkpoint_prefab, activeWaypoint[activeWeypointId].position, activeWaypoint[activeWeypointId].rotation) as GameObject;
-				Waypoint waypointObject_1 = obj.AddComponent<Waypoint>();
-				waypointObject_1.compass = this;
+				Waypoint waypointObject = obj.AddComponent<Waypoint>();
+				waypointObject.compass = this;
 			
 				activeWaypointIsSuper = false;
 			}
