@@ -135,7 +135,6 @@ public class GameObject : Object {
 
 	public Transform transform { get; private set; }
 	public bool activeSelf { get; private set; }
-	public GameObject gameObject => this;
 	public Rigidbody rigidbody => GetComponent<Rigidbody>();
 
 	public GameObject (string name) {
